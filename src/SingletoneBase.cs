@@ -1,0 +1,23 @@
+using PlayFab;
+using PlayFab.ClientModels;
+
+/// <summary>
+/// Lazily creates one shared instance per T on first access; no locking, so intended for the main
+/// thread.
+/// </summary>
+public abstract class SingletoneBase<T> where T : new()
+{
+	private static T instacne;
+
+	public static T Instance
+	{
+		get
+		{
+			if (instacne == null)
+			{
+				instacne = new T();
+			}
+			return instacne;
+		}
+	}
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using PlayFab;
+using PlayFab.ClientModels;
+
+/// <summary>
+/// Writes the deck entry of user data.
+/// </summary>
+public class UpdatingDeckData : UpdateDataBase
+{
+
+    protected override void UpDateUserDataProcess(Action<UpdateUserDataResult> result)
+    {
+        string serializeData = string.Empty;
+        var DataObject = new Dictionary<object, object>();
+        var DeckList = new List<string>();
+        DataObject["key"] = DeckList;
+        Debug.Log(serializeData);
+		// The value written is serializeData, which is the empty string here.
+		var data = new Dictionary<string, string>()
+		{
+            { GameConstants.DATA_DECK, serializeData }
+		};
+
+		var request = new UpdateUserDataRequest()
+		{
+			Data = data
+		};
+		PlayFabClientAPI.UpdateUserData(request, result, GameFunctions.OnAPIError);
+    }
+
+    protected override void UpDateCatalogItemProcess(Action<GetCatalogItemsResult> result)
+    {
+    }
+
+
+    protected override void UpDateStatisticProcess(Action<UpdatePlayerStatisticsResult> result)
+    {
+    }
+}
