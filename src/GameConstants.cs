@@ -75,6 +75,20 @@ public static class GameConstants
         ;
 
     /// <summary>
+    /// Tutorial steps as TutorialSupporter stores them in TutorialMode; the last step stores 100.
+    /// </summary>
+    public static int
+        TUTORIAL_FIRST = 1,
+        TUTORIAL_SECOND = 2,
+        TUTORIAL_THIRD = 3,
+        TUTORIAL_FOURTH = 4,
+        TUTORIAL_FIFTH = 5,
+        TUTORIAL_SIXTH = 6,
+        TUTORIAL_SEVENTH = 7,
+        TUTORIAL_OVER = 100
+        ;
+
+    /// <summary>
     /// Positions in the card's custom data after splitting on ',' and ':'; odd numbers select
     /// values, since keys occupy even slots.
     /// </summary>
