@@ -30,10 +30,11 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd
     {
+        private static RewardBasedVideoAd instance;
         private bool loaded;
         private bool loading;
 
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;

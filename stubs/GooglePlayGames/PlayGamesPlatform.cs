@@ -10,7 +10,7 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform
     {
-        private static readonly Dictionary<string, string> issuedCodes = new Dictionary<string, string>();
+        private static Dictionary<string, string> issuedCodes = new Dictionary<string, string>();
         private readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 
         // The phone's Google account; null when none is set.

@@ -62,8 +62,8 @@ namespace PlayFab
             public List<CatalogItem> Catalog { get; set; }
         }
 
-        private static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
-        private static readonly Dictionary<string, List<CatalogItem>> catalogs = new Dictionary<string, List<CatalogItem>>();
+        private static JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+        private static Dictionary<string, List<CatalogItem>> catalogs = new Dictionary<string, List<CatalogItem>>();
         private static string file;
 
         public static List<Player> Players { get; private set; } = new List<Player>();

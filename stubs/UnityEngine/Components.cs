@@ -187,7 +187,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        private static HashSet<KeyCode> held = new HashSet<KeyCode>();
 
         // The phone lying flat, screen up.
         public static Vector3 acceleration { get; set; } = new Vector3(0, 0, -1);
