@@ -40,7 +40,6 @@ public class CameraManager : MonoBehaviour
         {
             ZoomOutCamera();
         }
-        ZoomOutCamera();
     }
 
     private Vector3 GetTarget()

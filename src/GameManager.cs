@@ -460,7 +460,6 @@ public class GameManager : MonoBehaviour
                     progressNum.text = progressValue.ToString() + "%";
                     progressGauge.value = (progressValue) / 100;
                     
-                    Database.PlayerScore = 0;
                     Database.PlayerCoin = 0;
 
                     SpawnManager2.ActiveOffCoin();
@@ -470,6 +469,7 @@ public class GameManager : MonoBehaviour
                     Database.Info = __result.InfoResultPayload;
 
                     SetPlayerTargetPrice();
+                    Database.PlayerScore = 0;
                 });
             });
         }
@@ -483,7 +483,6 @@ public class GameManager : MonoBehaviour
                 progressNum.text = progressValue.ToString() + "%";
                 progressGauge.value = (progressValue) / 100;
                 
-                Database.PlayerScore = 0;
                 Database.PlayerCoin = 0;
 
                 SpawnManager2.ActiveOffCoin();
@@ -493,6 +492,7 @@ public class GameManager : MonoBehaviour
                 Database.Info = __result.InfoResultPayload;
                 
                 SetPlayerTargetPrice();
+                Database.PlayerScore = 0;
             });
         }
     }

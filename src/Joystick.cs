@@ -1,10 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-/// <summary>
-/// The handlers are empty, so inputVector stays zero unless a subclass overrides them and writes
-/// it.
-/// </summary>
 public class Joystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPointerDownHandler
 {
 
@@ -33,13 +29,21 @@ public class Joystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPointer
 
     public virtual void OnDrag(PointerEventData eventData)
     {
+        // The pointer from the background's centre, in half sizes, at most 1 long.
+        Vector2 direction = eventData.position - (Vector2)background.position;
+        inputVector = new Vector2(direction.x / (background.sizeDelta.x / 2), direction.y / (background.sizeDelta.y / 2));
+        inputVector = inputVector.magnitude > 1 ? inputVector.normalized : inputVector;
+        handle.anchoredPosition = new Vector2(inputVector.x * background.sizeDelta.x / 2, inputVector.y * background.sizeDelta.y / 2) * handleLimit;
     }
 
     public virtual void OnPointerDown(PointerEventData eventData)
     {
+        OnDrag(eventData);
     }
 
     public virtual void OnPointerUp(PointerEventData eventData)
     {
+        inputVector = Vector2.zero;
+        handle.anchoredPosition = Vector2.zero;
     }
 }

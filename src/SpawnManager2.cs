@@ -11,13 +11,13 @@ public class SpawnManager2 : MonoBehaviour
     [SerializeField] private GameObject player;
     [SerializeField] private GameObject coin;
     [SerializeField] private GameObject item_Cooler;
-    [SerializeField] private GameObject enemyContainer;    // 추적하는 적 100
-    [SerializeField] private GameObject enemy1Container;   // 조준하는 적 100
-    [SerializeField] private GameObject deathEffect;       // 적이 사라질 때 남기는 효과 Prefab
+    [SerializeField] private GameObject enemyContainer;    // 100 chasers
+    [SerializeField] private GameObject enemy1Container;   // 100 aimers
+    [SerializeField] private GameObject deathEffect;       // left where an enemy goes
     [SerializeField] private float mapRadius;
     [SerializeField] private float spawnDistance;
 
-    public static int enemySpawnRateFrame;                 // 적 생성 간격 (프레임)
+    public static int enemySpawnRateFrame;                 // frames between two spawns
     private int frameCounter;
 
     private void Awake()
