@@ -84,7 +84,7 @@ public static class Scenes
         GameObject death = Obj("pt_Death", active: false);
         death.AddComponent<ParticleSystem>();
         Script<PlayerScript>(player, "light", shipLight, "trail", player.GetComponent<TrailRenderer>(), "txtCombo", combo, "pt_Death", death,
-            "heatPanel", Enumerable.Range(0, 4).Select(i => Add<Image>("heatPanel").gameObject).ToList(),
+            "heatPanel", Enumerable.Range(0, 4).Select(i => HeatPanel()).ToList(),
             "playerSprite", Enumerable.Range(0, 4).Select(i => new Sprite { name = "ship" + i }).ToList(),
             "playerSprite_color", new List<Color> { Color.white, Color.green, Color.red, new Color(0, 0, 1) });
 
@@ -173,6 +173,14 @@ public static class Scenes
     private static List<GameObject> Gauge(string name)
     {
         return Enumerable.Range(0, 10).Select(i => Obj(name)).ToList();
+    }
+
+    // A red overlay, clear until the ship heats up.
+    private static GameObject HeatPanel()
+    {
+        Image panel = Add<Image>("heatPanel");
+        panel.color = new Color(1, 0, 0, 0);
+        return panel.gameObject;
     }
 
     private static GameObject Trackers(string name)

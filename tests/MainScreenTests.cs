@@ -187,9 +187,7 @@ public class MainScreenTests
 
         play.Run("tap UIManager.OnSettingClick", "frames 1");
         Assert.Contains("speed: " + GameConstants.DEFAULT_SPEED, play.Show());
-        Play.Find<InputField>("in_speed").text = "0.5";
-        Play.Find<InputField>("in_EnemySpawnRate").text = "40";
-        play.Run("tap SettingManager.ClickGameStart", "frames 1");
+        play.Run("type in_speed 0.5", "type in_EnemySpawnRate 40", "tap SettingManager.ClickGameStart", "frames 1");
 
         Assert.Equal((0.5f, 40), (Database.Speed, Database.EnemySpawnRate));
         Assert.Equal(GameConstants.SCENE_GAME, Engine.Scene);
