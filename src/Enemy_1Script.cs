@@ -134,8 +134,6 @@ public class Enemy_1Script : MonoBehaviour
             scale.y += increaseScale * 0.1f;
         }
 
-
-        scale.y += increaseScale;
         if (scale.y > redMaxScale)
         {
             scale.y = redMaxScale;

@@ -200,83 +200,83 @@ public class LoginManager : MonoBehaviour
                         progressValue += 10;
                         progressNum.text = progressValue.ToString() + "%";
                         progressGauge.value = progressValue / 100;
-                    });
 
-                    UpdateDataBase updateStatisticsData = new UpdatingStatisticsData(GameConstants.SETUP_HIGHSCORES);
-                    updateStatisticsData.UpdateStatisticData((UpdatePlayerStatisticsResult statisticsResult) =>
-                    {
-                        Log.text += "\n 통계 등록 성공";
-                        progressValue += 10;
-                        progressNum.text = progressValue.ToString() + "%";
-                        progressGauge.value = progressValue / 100;
-
-                        GetDataBase getNewAccountInfoData = new GettingAccountInfoData(result.PlayFabId);
-                        getNewAccountInfoData.GetAccountInfoData((GetPlayerCombinedInfoResult newAccountResult) =>
+                        UpdateDataBase updateStatisticsData = new UpdatingStatisticsData(GameConstants.SETUP_HIGHSCORES);
+                        updateStatisticsData.UpdateStatisticData((UpdatePlayerStatisticsResult statisticsResult) =>
                         {
-                            Debug.Log("계정 정보 획득!");
-                            Log.text += "계정 정보 획득";
+                            Log.text += "\n 통계 등록 성공";
                             progressValue += 10;
                             progressNum.text = progressValue.ToString() + "%";
                             progressGauge.value = progressValue / 100;
 
-                            Database.Info = newAccountResult.InfoResultPayload;
+                            GetDataBase getNewAccountInfoData = new GettingAccountInfoData(result.PlayFabId);
+                            getNewAccountInfoData.GetAccountInfoData((GetPlayerCombinedInfoResult newAccountResult) =>
+                            {
+                                Debug.Log("계정 정보 획득!");
+                                Log.text += "계정 정보 획득";
+                                progressValue += 10;
+                                progressNum.text = progressValue.ToString() + "%";
+                                progressGauge.value = progressValue / 100;
 
-                            UserDataRecord newData;
-                            if (Database.Info.UserData.TryGetValue(GameConstants.DATA_BGM, out newData))
-                            {
-                                Database.OnBGM = int.Parse(newData.Value);
-                            }
-                            if (Database.Info.UserData.TryGetValue(GameConstants.DATA_SFX, out newData))
-                            {
-                                Database.OnSFX = int.Parse(newData.Value);
-                            }
-                            if (Database.Info.UserData.TryGetValue(GameConstants.DATA_TUTORIAL, out newData))
-                            {
-                                TutorialManager.TutorialMode = int.Parse(newData.Value);
-                            }
-                            if (Database.Info.UserData.TryGetValue(GameConstants.DATA_PRICETARGET, out newData))
-                            {
-                                Database.PriceTarget = int.Parse(newData.Value);
-                            }
-                            if (Database.Info.UserData.TryGetValue(GameConstants.DATA_PRICE, out newData))
-                            {
-                                Database.Price = int.Parse(newData.Value);
-                            }
-                            if (Database.Info.UserData.TryGetValue(GameConstants.DATA_CARDINDEX, out newData))
-                            {
-                                Database.CardIndex = int.Parse(newData.Value);
+                                Database.Info = newAccountResult.InfoResultPayload;
 
-                                GetDataBase getNewCatalogData = new GettingCatalogData(GameConstants.CATALOG_CARDS);
-                                getNewCatalogData.GetCatalogData((GetCatalogItemsResult newCardResult) =>
+                                UserDataRecord newData;
+                                if (Database.Info.UserData.TryGetValue(GameConstants.DATA_BGM, out newData))
                                 {
-                                    for (int j = 0; j < newCardResult.Catalog.Count; j++)
-                                    {
-                                        if (newCardResult.Catalog[j].ItemClass == GameConstants.ITEM_CARDS)
-                                        {
-                                            Database.CatalogCards.Add(newCardResult.Catalog[j]);
-                                        }
-                                    }
-                                    Database.SetCardData();
-                                    Debug.Log("카드 데이터 획득!");
-                                    Log.text += "카드 데이터 획득";
-                                    progressValue += 10;
-                                    progressNum.text = progressValue.ToString() + "%";
-                                    progressGauge.value = progressValue / 100;
+                                    Database.OnBGM = int.Parse(newData.Value);
+                                }
+                                if (Database.Info.UserData.TryGetValue(GameConstants.DATA_SFX, out newData))
+                                {
+                                    Database.OnSFX = int.Parse(newData.Value);
+                                }
+                                if (Database.Info.UserData.TryGetValue(GameConstants.DATA_TUTORIAL, out newData))
+                                {
+                                    TutorialManager.TutorialMode = int.Parse(newData.Value);
+                                }
+                                if (Database.Info.UserData.TryGetValue(GameConstants.DATA_PRICETARGET, out newData))
+                                {
+                                    Database.PriceTarget = int.Parse(newData.Value);
+                                }
+                                if (Database.Info.UserData.TryGetValue(GameConstants.DATA_PRICE, out newData))
+                                {
+                                    Database.Price = int.Parse(newData.Value);
+                                }
+                                if (Database.Info.UserData.TryGetValue(GameConstants.DATA_CARDINDEX, out newData))
+                                {
+                                    Database.CardIndex = int.Parse(newData.Value);
 
-                                    GetDataBase getNewLeaderBoard = new GettingLeaderBoard(GameConstants.STAT_HIGHSCORES);
-                                    getNewLeaderBoard.GetLeaderBoardData((GetLeaderboardResult newLeaderboardResult) =>
+                                    GetDataBase getNewCatalogData = new GettingCatalogData(GameConstants.CATALOG_CARDS);
+                                    getNewCatalogData.GetCatalogData((GetCatalogItemsResult newCardResult) =>
                                     {
-                                        Database.LeaderBoardEntry = newLeaderboardResult.Leaderboard;
-                                        Database.SetLeaderBoardData();
+                                        for (int j = 0; j < newCardResult.Catalog.Count; j++)
+                                        {
+                                            if (newCardResult.Catalog[j].ItemClass == GameConstants.ITEM_CARDS)
+                                            {
+                                                Database.CatalogCards.Add(newCardResult.Catalog[j]);
+                                            }
+                                        }
+                                        Database.SetCardData();
+                                        Debug.Log("카드 데이터 획득!");
+                                        Log.text += "카드 데이터 획득";
                                         progressValue += 10;
                                         progressNum.text = progressValue.ToString() + "%";
                                         progressGauge.value = progressValue / 100;
 
-                                        audEndLogin.Play();
-                                        StartCoroutine(SceneChange());
+                                        GetDataBase getNewLeaderBoard = new GettingLeaderBoard(GameConstants.STAT_HIGHSCORES);
+                                        getNewLeaderBoard.GetLeaderBoardData((GetLeaderboardResult newLeaderboardResult) =>
+                                        {
+                                            Database.LeaderBoardEntry = newLeaderboardResult.Leaderboard;
+                                            Database.SetLeaderBoardData();
+                                            progressValue += 10;
+                                            progressNum.text = progressValue.ToString() + "%";
+                                            progressGauge.value = progressValue / 100;
+
+                                            audEndLogin.Play();
+                                            StartCoroutine(SceneChange());
+                                        });
                                     });
-                                });
-                            }
+                                }
+                            });
                         });
                     });
                 }

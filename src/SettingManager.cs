@@ -122,19 +122,30 @@ public class SettingManager : MonoBehaviour
 
     void SetPlayerData()
     {
-        Database.Speed = float.Parse(speed.text);
-        Database.Weight_Speed = float.Parse(r_Speed.text);                  
-        Database.Accel = float.Parse(accel.text);
-        Database.Decel = float.Parse(decel.text);                     
-        Database.MaxMoveSpeed = float.Parse(maxMoveSpeed.text);
-        Database.MaxRotationSpeed = float.Parse(maxRotationSpeed.text);
-        Database.ScoreCount = float.Parse(scoreSpeed.text);
-        Database.EnemySpeed = float.Parse(enemySpeed.text);
-        Database.EnemyRate = float.Parse(enemyRate.text);
-        Database.EnemyMaxSpeed = float.Parse(enemyMaxSpeed.text);
-        Database.EnemySpawnRate = int.Parse(enemySpawnRate.text);
-        Database.EnemySpawnRateIncrease = int.Parse(enemySpawnRateIncrease.text);
-        Database.MaxEnemySpawnRateIncrease = int.Parse(maxEnemySpawnRateIncrease.text);
+        Database.Speed = Parse(speed.text, Database.Speed);
+        Database.Weight_Speed = Parse(r_Speed.text, Database.Weight_Speed);                  
+        Database.Accel = Parse(accel.text, Database.Accel);
+        Database.Decel = Parse(decel.text, Database.Decel);                     
+        Database.MaxMoveSpeed = Parse(maxMoveSpeed.text, Database.MaxMoveSpeed);
+        Database.MaxRotationSpeed = Parse(maxRotationSpeed.text, Database.MaxRotationSpeed);
+        Database.ScoreCount = Parse(scoreSpeed.text, Database.ScoreCount);
+        Database.EnemySpeed = Parse(enemySpeed.text, Database.EnemySpeed);
+        Database.EnemyRate = Parse(enemyRate.text, Database.EnemyRate);
+        Database.EnemyMaxSpeed = Parse(enemyMaxSpeed.text, Database.EnemyMaxSpeed);
+        Database.EnemySpawnRate = Parse(enemySpawnRate.text, Database.EnemySpawnRate);
+        Database.EnemySpawnRateIncrease = Parse(enemySpawnRateIncrease.text, Database.EnemySpawnRateIncrease);
+        Database.MaxEnemySpawnRateIncrease = Parse(maxEnemySpawnRateIncrease.text, Database.MaxEnemySpawnRateIncrease);
+    }
+
+    // A field left empty or holding no number keeps the current value.
+    float Parse(string text, float current)
+    {
+        return float.TryParse(text, out float value) ? value : current;
+    }
+
+    int Parse(string text, int current)
+    {
+        return int.TryParse(text, out int value) ? value : current;
     }
 
     public void ClickGameStart()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PlayFab;
 using PlayFab.ClientModels;
+using PlayFab.Json;
 
 /// <summary>
 /// Writes the soldier entry of user data.
@@ -16,8 +17,8 @@ public class UpdatingSoldierData : UpdateDataBase
         var DataObject = new Dictionary<object, object>();
         var DeckList = new List<string>();
         DataObject["key"] = DeckList;
+        serializeData = PlayFabSimpleJson.SerializeObject(DataObject);
         Debug.Log(serializeData);
-		// The value written is serializeData, which is the empty string here.
 		var data = new Dictionary<string, string>()
 		{
             { GameConstants.DATA_SOLDIER, serializeData }

@@ -33,8 +33,8 @@ public class csCameraSize : MonoBehaviour
         }
 
         // Example: a 2560x1080 screen becomes 1706x720, so widthGap is about 0.75 and heightGap 1.
-        float heightGap = (th * cw / tw / ch);  /// 세로 비율 
-        float widthGap = (tw * ch / th / cw);   /// 가로 비율 
+        float heightGap = Mathf.Min(1f, th * cw / tw / ch);  /// 세로 비율 
+        float widthGap = Mathf.Min(1f, tw * ch / th / cw);   /// 가로 비율 
 
         // Centers the viewport, leaving equal bars on both sides.
         GetComponent<Camera>().rect = new Rect((1 - widthGap) * 0.5f, (1 - heightGap) * 0.5f, widthGap, heightGap);

@@ -71,4 +71,14 @@ public class DatabaseTests
         Assert.Equal(new[] { ("AAA", "900", "1"), ("BBB", "40", "2") },
             Database.LeaderBoard.ConvertAll(row => (row.ID, row.Score, row.Position)));
     }
+
+    [Fact]
+    public void DeckAndSoldierUpdaters_WriteTheirListAsJson()
+    {
+        Play.MainScreen();
+        new UpdatingDeckData().UpdateUserData(null);
+        new UpdatingSoldierData().UpdateUserData(null);
+
+        Assert.Equal(("{\"key\":[]}", "{\"key\":[]}"), (Play.Server.Data["Deck"], Play.Server.Data["Soldier"]));
+    }
 }

@@ -186,6 +186,8 @@ public class GameTests
         var aimer = ActiveEnemies("Enemy1Container")[0].GetComponent<Enemy_1Script>();
         Assert.False(aimer.enemyMoveStart);
         play.Run("frames 35");
+        Assert.False(aimer.enemyMoveStart);
+        play.Run("frames 30");
         Assert.True(aimer.enemyMoveStart);
         Assert.Equal(10, aimer.enemy_rb.velocity.magnitude, 2);
 

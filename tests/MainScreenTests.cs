@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using PlayFab;
 using UnityEngine;
@@ -81,6 +82,20 @@ public class MainScreenTests
         Assert.Contains("coinCount: " + selected.CoinCount, screen);
         Assert.Contains("scoreCount: " + selected.ScoreCount, screen);
         Assert.Contains("position: 1", screen);
+    }
+
+    [Fact]
+    public void MainScreen_OnAWiderOrTallerScreen_LetterboxesTheCamera()
+    {
+        foreach (var (width, height, x, y) in new[] { (2560, 1080, 0.125f, 0f), (1440, 1080, 0f, 0.125f) })
+        {
+            var play = new Play("--account", "alice", "--seed", "1");
+            (Screen.width, Screen.height) = (width, height);
+            Assert.True(play.Until(() => Engine.Scene == GameConstants.SCENE_MAIN));
+
+            Rect rect = Play.Find<Camera>("Main Camera").rect;
+            Assert.Equal(new[] { x, y, 1 - 2 * x, 1 - 2 * y }, new[] { rect.x, rect.y, rect.width, rect.height }.Select(v => MathF.Round(v, 3)));
+        }
     }
 
     [Fact]
@@ -181,15 +196,15 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void SettingsPanel_ShowsTheTuning_AndItsStartWritesItBackAndOpensTheGame()
+    public void SettingsPanel_ShowsTheTuning_AndItsStartWritesItBackAndOpensTheGame_AnEmptyFieldKeepingItsValue()
     {
         var play = Play.MainScreen();
 
         play.Run("tap UIManager.OnSettingClick", "frames 1");
         Assert.Contains("speed: " + GameConstants.DEFAULT_SPEED, play.Show());
-        play.Run("type in_speed 0.5", "type in_EnemySpawnRate 40", "tap SettingManager.ClickGameStart", "frames 1");
+        play.Run("type in_speed 0.5", "type in_accel", "type in_EnemySpawnRate 40", "tap SettingManager.ClickGameStart", "frames 1");
 
-        Assert.Equal((0.5f, 40), (Database.Speed, Database.EnemySpawnRate));
+        Assert.Equal((0.5f, 40, GameConstants.DEFAULT_ACCEL), (Database.Speed, Database.EnemySpawnRate, Database.Accel));
         Assert.Equal(GameConstants.SCENE_GAME, Engine.Scene);
     }
 

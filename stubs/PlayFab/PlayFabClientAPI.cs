@@ -287,3 +287,15 @@ namespace PlayFab
         }
     }
 }
+
+namespace PlayFab.Json
+{
+    // The SDK's JSON writer, handed on to System.Text.Json.
+    public static class PlayFabSimpleJson
+    {
+        public static string SerializeObject(object json)
+        {
+            return JsonSerializer.Serialize(json);
+        }
+    }
+}
