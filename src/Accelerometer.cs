@@ -258,6 +258,7 @@ public class Accelerometer : MonoBehaviour
         // to 0.025.
         float temp = (float)distance / (float)MaxAngle; ;
         _light.transform.localScale = new Vector3((float)0.02 + temp * (float)0.005, (float)0.02 + temp * (float)0.005, 1);       
-        render_Light.a = 255 * temp;
+        render_Light.a = temp;
+        _light.GetComponent<SpriteRenderer>().color = render_Light;
     }
 }

@@ -47,6 +47,7 @@ public class AdMobManager : MonoBehaviour
         else
         {
             Destroy(gameObject);
+            return;
         }
 
         completeFlag = false;

@@ -69,6 +69,10 @@ public class EnemyUpdateManager : MonoBehaviour
                 MoveEnemy(children);
                 SetTrail(children);
             }
+            else
+            {
+                speed[children.transform.GetSiblingIndex()] = 0;
+            }
         }
     }
 

@@ -222,7 +222,7 @@ public class GameManager : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 audClick.Play();
                 pnlExit.SetActive(true);

@@ -115,7 +115,7 @@ public class PriceManager : MonoBehaviour
                 rndCoinWeight = -2;
             }
 
-            rndNum = rndWeight;
+            rndNum = rndWeight + rndCoinWeight;
             
             if(rndNum > 0)
                 {

@@ -201,7 +201,7 @@ public class UIManager : MonoBehaviour
 
     private void GetOutofGame() // 게임 종료
     {
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
             audButtonClick.Play();
             pnlExit.SetActive(true);
@@ -231,8 +231,8 @@ public class UIManager : MonoBehaviour
         }
         itemPositions.Add(1);
 
-        // 스크롤 간격 :  (스크롤 패널 개수 - 1)로 나눈 값(최대 값)
-        scroll_gap = (1f / (itemPanels.Count - 1));
+        // The scroll gap: 1 over (the number of cards - 1), as the positions above
+        scroll_gap = (1f / (Database.Cards.Count - 1));
 
         // 현재 카드에 스크롤 맞추기
         scrollbar.value = itemPositions[Database.CardIndex];

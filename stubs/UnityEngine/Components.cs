@@ -187,21 +187,27 @@ namespace UnityEngine
 
     public static class Input
     {
-        private static HashSet<KeyCode> held = new HashSet<KeyCode>();
+        private static Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();    // the frame each went down
 
         // The phone lying flat, screen up.
         public static Vector3 acceleration { get; set; } = new Vector3(0, 0, -1);
 
         public static bool GetKey(KeyCode key)
         {
-            return held.Contains(key);
+            return held.ContainsKey(key);
         }
 
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return held.TryGetValue(key, out int frame) && frame == Engine.Frame;
+        }
+
+        // A key put down between frames is first seen by the next frame.
         public static void SetKey(KeyCode key, bool down)
         {
             if (down)
             {
-                held.Add(key);
+                held.TryAdd(key, Engine.Frame + 1);
             }
             else
             {
