@@ -115,12 +115,12 @@ public class AdMobManager : MonoBehaviour
     }
 
     // DB 입력 ( 돈, 코인 )
-    public void AddCurrency2Server(int amount, string currecy)
+    public void AddCurrency2Server(int amount, string currency)
     {
         AddUserVirtualCurrencyRequest request = new AddUserVirtualCurrencyRequest()
         {
             Amount = amount,
-            VirtualCurrency = currecy
+            VirtualCurrency = currency
         };
 
         PlayFabClientAPI.AddUserVirtualCurrency(request,

@@ -38,7 +38,7 @@ public class CardStats
     int heatSpeed;
 
     /// <summary>
-    /// Not filled by GameFunctions.CreatCard; it must be set elsewhere.
+    /// Not filled by GameFunctions.CreateCard; it must be set elsewhere.
     /// </summary>
     [SerializeField]
     GameObject prefab;

@@ -380,13 +380,13 @@ public class Database : MonoBehaviour
         return null;
     }
     /// <summary>
-    /// The lookup result, null when no ItemId matches, goes unchanged to GameFunctions.CreatCard
+    /// The lookup result, null when no ItemId matches, goes unchanged to GameFunctions.CreateCard
     /// along with the index.
     /// </summary>
     public static CardStats GetCardInfo(CatalogItem item, int i)
     {
         var returnItem = GetCatalogCardItem(item);
-        return GameFunctions.CreatCard(returnItem, i);
+        return GameFunctions.CreateCard(returnItem, i);
     }
     /// <summary>
     /// Appends without clearing, so a second call duplicates every card. Cards[i] matches
@@ -466,7 +466,7 @@ public abstract class GetDataBase
         GetUserDataProcess(_result);
     }
    
-    public void GetStoreDate(System.Action<GetStoreItemsResult> _result)
+    public void GetStoreData(System.Action<GetStoreItemsResult> _result)
     {
         GetStoreDataProcess(_result);
     }

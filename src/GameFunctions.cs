@@ -36,7 +36,7 @@ public static class GameFunctions
     /// Builds a card from catalog custom data; int.Parse and float.Parse throw if a field is
     /// missing, because the lookup then returns "ERROR".
     /// </summary>
-    public static CardStats CreatCard(CatalogItem item, int i)
+    public static CardStats CreateCard(CatalogItem item, int i)
     {
         CardStats card = new CardStats()
         {

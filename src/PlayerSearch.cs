@@ -20,18 +20,18 @@ public class PlayerSearch {
         bool titleData = true,
         bool userInventory = true,
         bool accountInfo = true,
-        bool virtaulcurrency = true,
+        bool virtualCurrency = true,
         bool playerProfile = true,
-        bool playerStaticstics = true,
+        bool playerStatistics = true,
         bool userData = true,
         bool userReadOnlyData = true
         ) {
         isGetTitleData = titleData;
         isGetUserInventory = userInventory;
         isGetUserAccountInfo = accountInfo;
-        isGetUserVirtualCurrency = virtaulcurrency;
+        isGetUserVirtualCurrency = virtualCurrency;
         isGetPlayerProfile = playerProfile;
-        isGetPlayerStatistics = playerStaticstics;
+        isGetPlayerStatistics = playerStatistics;
         isGetUserData = userData;
         isGetUserReadOnlyData = userReadOnlyData;
     }

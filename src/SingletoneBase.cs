@@ -7,17 +7,17 @@ using PlayFab.ClientModels;
 /// </summary>
 public abstract class SingletoneBase<T> where T : new()
 {
-	private static T instacne;
+	private static T instance;
 
 	public static T Instance
 	{
 		get
 		{
-			if (instacne == null)
+			if (instance == null)
 			{
-				instacne = new T();
+				instance = new T();
 			}
-			return instacne;
+			return instance;
 		}
 	}
 }

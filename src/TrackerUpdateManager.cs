@@ -87,15 +87,15 @@ public class TrackerUpdateManager : MonoBehaviour
 
         // A new coroutine starts every frame, and each runs once after that frame is rendered.
         // Show and hide changes therefore appear from the next frame.
-        StartCoroutine(Wait1Fram());
+        StartCoroutine(Wait1Frame());
     }
 
-    IEnumerator Wait1Fram()
+    IEnumerator Wait1Frame()
     {
         yield return new WaitForEndOfFrame();
-        SetCoinTarckerStatus();
-        SetBaseTarckerStatus();
-        SetEnemyTarckersStatus();
+        SetCoinTrackerStatus();
+        SetBaseTrackerStatus();
+        SetEnemyTrackersStatus();
     }
 
     private void RotateCoinTracker()
@@ -156,7 +156,7 @@ public class TrackerUpdateManager : MonoBehaviour
         }
     }
 
-    private void SetCoinTarckerStatus()
+    private void SetCoinTrackerStatus()
     {
         if(Database.GetCoinStatus == false)
         {
@@ -178,7 +178,7 @@ public class TrackerUpdateManager : MonoBehaviour
         }
     }
 
-    private void SetBaseTarckerStatus()
+    private void SetBaseTrackerStatus()
     {
         var distance = Vector2.Distance(cooler.transform.position, player.transform.position);
 
@@ -192,7 +192,7 @@ public class TrackerUpdateManager : MonoBehaviour
         }
     }
 
-    private void SetEnemyTarckersStatus()
+    private void SetEnemyTrackersStatus()
     {
         for (int i = 0; i < listEnemyTrackers.Count; i++)
         {

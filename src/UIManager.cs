@@ -540,7 +540,7 @@ public class UIManager : MonoBehaviour
             SetPlayerData();
 
             // Update Data가 끝난 후 Server Database 설정
-            StartCoroutine(WaitUadateData());
+            StartCoroutine(WaitUpdateData());
         }
         else
         {
@@ -549,7 +549,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    private IEnumerator WaitUadateData()
+    private IEnumerator WaitUpdateData()
     {
         yield return new WaitUntil(isUpdateDataFlag);
         SetPlayerServerData();
@@ -662,7 +662,7 @@ public class UIManager : MonoBehaviour
 
     public void AddMoney2Server(int amount)
     {
-        var chanageValue = new AddUserVirtualCurrencyRequest
+        var changeValue = new AddUserVirtualCurrencyRequest
         {
             Amount = amount,
             VirtualCurrency = GameConstants.CURRENCY_MONEY
@@ -670,7 +670,7 @@ public class UIManager : MonoBehaviour
 
         // Virtual Currency 수정
         PlayFabClientAPI.AddUserVirtualCurrency(
-            chanageValue,
+            changeValue,
             OnAddUserMoney,
             GameFunctions.OnAPIError
         );
@@ -679,7 +679,7 @@ public class UIManager : MonoBehaviour
 
     public void SubtractMoney2Server(int amount)
     {
-        var chanageValue = new SubtractUserVirtualCurrencyRequest
+        var changeValue = new SubtractUserVirtualCurrencyRequest
         {
             Amount = amount,
             VirtualCurrency = GameConstants.CURRENCY_MONEY
@@ -687,7 +687,7 @@ public class UIManager : MonoBehaviour
 
         // Virtual Currency 수정
         PlayFabClientAPI.SubtractUserVirtualCurrency(
-            chanageValue,
+            changeValue,
             OnSubtractUserMoney,
             GameFunctions.OnAPIError
         );
@@ -696,7 +696,7 @@ public class UIManager : MonoBehaviour
 
     public void SubtractCoin2Server(int amount)
     {
-        var chanageValue = new SubtractUserVirtualCurrencyRequest
+        var changeValue = new SubtractUserVirtualCurrencyRequest
         {
             Amount = amount,
             VirtualCurrency = GameConstants.CURRENCY_COIN
@@ -704,7 +704,7 @@ public class UIManager : MonoBehaviour
 
         // Virtual Currency 수정
         PlayFabClientAPI.SubtractUserVirtualCurrency(
-            chanageValue,
+            changeValue,
             OnSubtractUserCoin,
             GameFunctions.OnAPIError
         );

@@ -21,14 +21,14 @@ public class UpdatingStatisticsData : UpdateDataBase
 
     protected override void UpDateStatisticProcess(Action<UpdatePlayerStatisticsResult> result)
     {
-        var streamticUpdate = new List<StatisticUpdate>();
+        var statisticUpdates = new List<StatisticUpdate>();
         // The backend's statistic aggregation decides whether this value replaces the stored one.
-        var updatHighScore = new StatisticUpdate() { StatisticName = GameConstants.STAT_HIGHSCORES, Value = set_HighScore };
-        streamticUpdate.Add(updatHighScore);
+        var updateHighScore = new StatisticUpdate() { StatisticName = GameConstants.STAT_HIGHSCORES, Value = set_HighScore };
+        statisticUpdates.Add(updateHighScore);
 
         var request = new UpdatePlayerStatisticsRequest()
         {
-            Statistics = streamticUpdate
+            Statistics = statisticUpdates
         };
 
         // Failures are logged by OnAPIError and the callback is skipped.

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UserInfo : SingletoneBase<UserInfo> {
 
-    public Inventory inventroy;
+    public Inventory inventory;
 
     public GetPlayerCombinedInfoResultPayload rawInfo {
         get; private set;
@@ -20,9 +20,9 @@ public class UserInfo : SingletoneBase<UserInfo> {
 titleData: true,
 userInventory: true,
 accountInfo: true,
-virtaulcurrency: true,
+virtualCurrency: true,
 playerProfile: true,
-playerStaticstics: true,
+playerStatistics: true,
 userData: true,
 userReadOnlyData: false);
 

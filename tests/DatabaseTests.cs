@@ -49,11 +49,11 @@ public class DatabaseTests
     }
 
     [Fact]
-    public void CreatCard_FailsWhenTheCustomDataLacksAField()
+    public void CreateCard_FailsWhenTheCustomDataLacksAField()
     {
         var item = new CatalogItem { ItemId = "broken", DisplayName = "broken", CustomData = "{\"Index\":\"0\",\"Name\":\"Broken\"}" };
 
-        Assert.Throws<FormatException>(() => GameFunctions.CreatCard(item, 0));
+        Assert.Throws<FormatException>(() => GameFunctions.CreateCard(item, 0));
     }
 
     [Fact]
