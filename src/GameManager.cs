@@ -499,23 +499,23 @@ public class GameManager : MonoBehaviour
 
     private void SetPlayerTargetPrice()
     {
-        int _result;
+        int targetPrice;
         
-        int rand20 = UnityEngine.Random.Range(1, 100);
+        int randInt = UnityEngine.Random.Range(1, 100);
         
         
 
-        if (rand20 > 90)
+        if (randInt > 90)
         {
-            _result = UnityEngine.Random.Range(251, 350);
+            targetPrice = UnityEngine.Random.Range(251, 350);
         }
-        else if(rand20 > 75)
+        else if(randInt > 75)
         {
-            _result = UnityEngine.Random.Range(50, 150);
+            targetPrice = UnityEngine.Random.Range(50, 150);
         }
         else
         {
-            _result = UnityEngine.Random.Range(151, 250);
+            targetPrice = UnityEngine.Random.Range(151, 250);
         }
 
         int increasePrice = 0;
@@ -549,7 +549,7 @@ public class GameManager : MonoBehaviour
             increasePrice = 0;
         }
 
-        Database.PriceTarget = _result + increasePrice;
+        Database.PriceTarget = targetPrice + increasePrice;
 
         UpdateDataBase UD = new UpdatingUserSetupData(Database.CardIndex.ToString(), Database.Price.ToString(), Database.PriceTarget.ToString(), TutorialManager.TutorialMode.ToString(), Database.OnBGM.ToString(), Database.OnSFX.ToString());
         UD.UpdateUserData((UpdateUserDataResult updateResult) =>

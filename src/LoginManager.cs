@@ -61,7 +61,7 @@ public class LoginManager : MonoBehaviour
                 return;
             }
 
-            string convertStr = string.Empty;
+            string serverAuthCode = string.Empty;
             
             // progress 퍼센트 20퍼로 수정
             progressValue += 20;
@@ -69,12 +69,12 @@ public class LoginManager : MonoBehaviour
             progressGauge.value = progressValue / 100;
 
             // 인증코드 요청
-            convertStr = PlayGamesPlatform.Instance.GetServerAuthCode();
+            serverAuthCode = PlayGamesPlatform.Instance.GetServerAuthCode();
             Debug.Log("server auth code received");
             Log.text += "\n serverAuthCode received";
             Log.text += "\n Email : "+((PlayGamesLocalUser)Social.localUser).Email;
             // 플레이팹 로그인
-            OnSignInButtonClicked(convertStr);
+            OnSignInButtonClicked(serverAuthCode);
         });
     }
 

@@ -31,11 +31,11 @@ public class MapCreator : MonoBehaviour
     {
         Vector3 tmpVec;
         
-        float radian = map_Gap * count;
+        float degree = map_Gap * count;
         
         tmpVec = new Vector3(
-            map_Radian * Mathf.Cos((radian) * Mathf.Deg2Rad), 
-            map_Radian * Mathf.Sin((radian) * Mathf.Deg2Rad), 
+            map_Radian * Mathf.Cos((degree) * Mathf.Deg2Rad), 
+            map_Radian * Mathf.Sin((degree) * Mathf.Deg2Rad), 
             0);
 
         return tmpVec;
