@@ -228,7 +228,7 @@ public class Accelerometer : MonoBehaviour
         if(!Database.OverClockFlag)
             player_Move = rb.position + target_Position * speed * Time.deltaTime;
         else
-            player_Move = rb.position + target_Position * speed * Time.deltaTime * (float)0.333;
+            player_Move = rb.position + target_Position * speed * Time.deltaTime * 0.333f;
 
 
     }
@@ -239,13 +239,13 @@ public class Accelerometer : MonoBehaviour
         if (!Database.OverClockFlag)
         {
             // Steps are per frame, not per second: going from 6 down to 2 takes 50 frames.
-            trail.time -= (float)0.08;
+            trail.time -= 0.08f;
             if (trail.time < 2)
                 trail.time = 2;
         }
         else
         {
-            trail.time += (float)0.08;
+            trail.time += 0.08f;
             if (trail.time > 6)
                 trail.time = 6;
         }
@@ -256,8 +256,8 @@ public class Accelerometer : MonoBehaviour
     {
         // Inputs are clamped to MaxAngle, so this ratio runs from 0 to 1 and the scale from 0.02
         // to 0.025.
-        float temp = (float)distance / (float)MaxAngle; ;
-        _light.transform.localScale = new Vector3((float)0.02 + temp * (float)0.005, (float)0.02 + temp * (float)0.005, 1);       
+        float temp = distance / MaxAngle;
+        _light.transform.localScale = new Vector3(0.02f + temp * 0.005f, 0.02f + temp * 0.005f, 1);       
         render_Light.a = temp;
         _light.GetComponent<SpriteRenderer>().color = render_Light;
     }

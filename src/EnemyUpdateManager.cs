@@ -130,11 +130,11 @@ public class EnemyUpdateManager : MonoBehaviour
 
             if (!Database.OverClockFlag)
             {
-                enemy_rb.velocity = (Vector2)(enemy.transform.right * speed[index]);
+                enemy_rb.velocity = enemy.transform.right * speed[index];
             }
             else
             {
-                enemy_rb.velocity = (Vector2)(enemy.transform.right * speed[index] * 0.1f);
+                enemy_rb.velocity = enemy.transform.right * speed[index] * 0.1f;
             }
         }
     }

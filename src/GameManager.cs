@@ -436,7 +436,7 @@ public class GameManager : MonoBehaviour
     {
         var request = new AddUserVirtualCurrencyRequest { Amount = amount, VirtualCurrency = GameConstants.CURRENCY_COIN };
         
-        PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrency, (Action<PlayFabError>)GameFunctions.OnAPIError);
+        PlayFabClientAPI.AddUserVirtualCurrency(request, OnAddUserVirtualCurrency, GameFunctions.OnAPIError);
     }
 
     private void OnAddUserVirtualCurrency(ModifyUserVirtualCurrencyResult result)

@@ -246,7 +246,7 @@ public class UIManager : MonoBehaviour
             itemPanels[i].transform.GetChild(1).GetComponent<Text>().text = Database.Cards[i].Price.ToString();
 
             // 스크롤 패널(2) - 이름
-            itemPanels[i].transform.GetChild(2).GetComponent<Text>().text = Database.Cards[i].Name.ToString();
+            itemPanels[i].transform.GetChild(2).GetComponent<Text>().text = Database.Cards[i].Name;
         }
     }
 
