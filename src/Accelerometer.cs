@@ -112,8 +112,7 @@ public class Accelerometer : MonoBehaviour
 
     private Vector3 getAccelerometer(Vector3 accelerator)
     {
-        Vector3 accel = calibrationMatrix.MultiplyVector(accelerator);
-        return accel;
+        return calibrationMatrix.MultiplyVector(accelerator);
     }
     
     private void GetZeroPosition(Vector3 accelerator)

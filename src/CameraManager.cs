@@ -44,9 +44,7 @@ public class CameraManager : MonoBehaviour
 
     private Vector3 GetTarget()
     {
-        Vector3 targetCamPos = new Vector3(target.position.x, target.position.y, camera_Z);
-
-        return targetCamPos;
+        return new Vector3(target.position.x, target.position.y, camera_Z);
     }
 
     private void ZoomInCamera()

@@ -385,8 +385,7 @@ public class Database : MonoBehaviour
     /// </summary>
     public static CardStats GetCardInfo(CatalogItem item, int i)
     {
-        var returnItem = GetCatalogCardItem(item);
-        return GameFunctions.CreateCard(returnItem, i);
+        return GameFunctions.CreateCard(GetCatalogCardItem(item), i);
     }
     /// <summary>
     /// Appends without clearing, so a second call duplicates every card. Cards[i] matches
@@ -413,15 +412,12 @@ public class Database : MonoBehaviour
     public static LeaderBoardStats GetLeaderBoardInfo(PlayerLeaderboardEntry item)
     {
         // Position is zero-based, so it is shifted by one for display: Position 0 becomes "1".
-        LeaderBoardStats board = new()
+        return new LeaderBoardStats()
         {
             ID = item.Profile.PlayerId,
             Score = item.StatValue.ToString(),
             Position = (item.Position + 1).ToString()
         };
-
-        return board;
-        
     }
     /// <summary>
     /// Appends like SetCardData, so entries from an earlier call stay and a repeated call

@@ -38,7 +38,7 @@ public static class GameFunctions
     /// </summary>
     public static CardStats CreateCard(CatalogItem item, int i)
     {
-        CardStats card = new CardStats()
+        return new CardStats()
         {
             Index = int.Parse(GetCatalogCustomData(GameConstants.ITEM_INDEX, item)),
             Name = GetCatalogCustomData(GameConstants.ITEM_NAME, item),
@@ -50,7 +50,6 @@ public static class GameFunctions
             ScoreCount = float.Parse(GetCatalogCustomData(GameConstants.ITEM_SCORECOUNT, item)),
             HeatSpeed = int.Parse(GetCatalogCustomData(GameConstants.ITEM_HEATSPEED, item))
         };
-        return card;
     }
 
 	/// <summary>
@@ -89,13 +88,7 @@ public static class GameFunctions
     /// </summary>
     public static string[] GetCatalogCustomSoldierData(string soldierList)
     {
-        string s1 = string.Empty;
-        for (int i = 0; i < soldierList.Length; i++)
-        {
-            s1 += soldierList[i];
-        }
-
-        string charTxt = s1;
+        string charTxt = soldierList;
         charTxt = charTxt.TrimStart('"');
         charTxt = charTxt.TrimEnd('"');
 

@@ -253,8 +253,7 @@ public class GameManager : MonoBehaviour
             TutorialSupporter.Tutorial_9();
         }
         audSelectModeBackGroundMusic.Play();
-        GameObject Temp = returnMenu;
-        Temp.gameObject.SetActive(true);
+        returnMenu.SetActive(true);
         txtScore.text = Database.PlayerScore.ToString();
         if (Database.HighScore < Database.PlayerScore)
         {

@@ -29,15 +29,11 @@ public class MapCreator : MonoBehaviour
 
     Vector3 SetBlockPosition(int count)
     {
-        Vector3 tmpVec;
-        
         float degree = map_Gap * count;
         
-        tmpVec = new Vector3(
+        return new Vector3(
             map_Radian * Mathf.Cos((degree) * Mathf.Deg2Rad), 
             map_Radian * Mathf.Sin((degree) * Mathf.Deg2Rad), 
             0);
-
-        return tmpVec;
     }
 }

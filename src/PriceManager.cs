@@ -123,8 +123,7 @@ public class PriceManager : MonoBehaviour
 
                     go.transform.parent = floatingTextParent.transform;
 
-                    int valNum = rndNum;
-                    string val = "+" +Mathf.Abs(valNum).ToString();
+                    string val = "+" +Mathf.Abs(rndNum).ToString();
                     go.GetComponent<Text>().text = val; 
                 }
                 else if(rndNum < 0)
@@ -133,8 +132,7 @@ public class PriceManager : MonoBehaviour
 
                     go.transform.parent = floatingTextParent.transform;
 
-                    int valNum = rndNum;
-                    string val = "-" + Mathf.Abs(valNum).ToString();
+                    string val = "-" + Mathf.Abs(rndNum).ToString();
                     go.GetComponent<Text>().text = val; 
                 }
 

@@ -57,14 +57,12 @@ public class TrackerManager : MonoBehaviour
 
     private Vector2 GetBasePosition()
     {
-        var basePosition = GameObject.FindWithTag("Base").transform.position;
-        return basePosition;
+        return GameObject.FindWithTag("Base").transform.position;
     }
 
     private Vector2 GetCoinPosition()
     {
-        var coinPosition = GameObject.FindWithTag("Coin").transform.position;
-        return coinPosition;
+        return GameObject.FindWithTag("Coin").transform.position;
     }
 
     private void SetTrackerStatus()

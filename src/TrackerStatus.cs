@@ -28,13 +28,11 @@ public class TrackerStatus : MonoBehaviour
     Vector2 GetBasePosition()
     {
         // If no object carries the tag, FindWithTag returns null and .transform throws.
-        Vector3 pos = GameObject.FindWithTag(Base).transform.position; 
-        return pos; 
+        return GameObject.FindWithTag(Base).transform.position;
     }
     Vector2 GetCoinPosition()
     {
-        Vector3 pos = GameObject.FindWithTag(Coin).transform.position;
-        return pos;
+        return GameObject.FindWithTag(Coin).transform.position;
     }
 
     void SetTrackerStatus()

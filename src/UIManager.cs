@@ -410,8 +410,7 @@ public class UIManager : MonoBehaviour
             // [UI] Coin 판매 내용
             GameObject tmp = Instantiate(priceDOWN, transform.position, Quaternion.identity, transform);
             tmp.transform.parent = floatingTextParent.transform;
-            string sellPrice = "-1";
-            tmp.GetComponent<Text>().text = sellPrice;
+            tmp.GetComponent<Text>().text = "-1";
 
             // 코인 판매 시, 1원 감소
             Database.Price -= 1;
