@@ -37,7 +37,7 @@ public class AdManager : MonoBehaviour
         coinAdFlag = false;
         moneyAdFlag = false;
 
-        if (TutorialManager.TutorialMode == 100)
+        if (TutorialManager.TutorialMode == GameConstants.TUTORIAL_OVER)
         {
             AdMobManager.LoadVideoAD();
         }

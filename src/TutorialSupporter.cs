@@ -37,17 +37,17 @@ public class TutorialSupporter : MonoBehaviour
     public static void Tutorial_1()
     {
         Instance.tutorialPanels[0].SetActive(true);
-        TutorialManager.TutorialMode = 1;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_FIRST;
     }
     public static void Tutorial_2()
     {
         Instance.tutorialPanels[1].SetActive(true);
-        TutorialManager.TutorialMode = 2;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_SECOND;
     }
     public static void Tutorial_3_Joy()
     {
         Instance.tutorialPanels[2].SetActive(true);
-        TutorialManager.TutorialMode = 3;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_THIRD;
     }
     /// <summary>
     /// The joystick and tilt variants share mode 3 and differ only in the panel shown.
@@ -55,27 +55,27 @@ public class TutorialSupporter : MonoBehaviour
     public static void Tutorial_3_Tilt()
     {
         Instance.tutorialPanels[3].SetActive(true);
-        TutorialManager.TutorialMode = 3;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_THIRD;
     }
     public static void Tutorial_4()
     {
         Instance.tutorialPanels[4].SetActive(true);
-        TutorialManager.TutorialMode = 4;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_FOURTH;
     }
     public static void Tutorial_5()
     {
         Instance.tutorialPanels[5].SetActive(true);
-        TutorialManager.TutorialMode = 5;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_FIFTH;
     }
     public static void Tutorial_6()
     {
         Instance.tutorialPanels[6].SetActive(true);
-        TutorialManager.TutorialMode = 6;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_SIXTH;
     }
     public static void Tutorial_7()
     {
         Instance.tutorialPanels[7].SetActive(true);
-        TutorialManager.TutorialMode = 7;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_SEVENTH;
     }
     public static void Tutorial_8()
     {
@@ -96,7 +96,7 @@ public class TutorialSupporter : MonoBehaviour
     {
         Instance.tutorialPanels[11].SetActive(true);
         // The last step stores 100 rather than 11, and that value is what gets saved.
-        TutorialManager.TutorialMode = 100;
+        TutorialManager.TutorialMode = GameConstants.TUTORIAL_OVER;
 
         // The flag stays raised for the save and is cleared only inside its result callback.
         Database.UpdateDataFlag = true;

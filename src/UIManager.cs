@@ -155,7 +155,7 @@ public class UIManager : MonoBehaviour
         audBackGround.Play();
 
         // 튜토리얼
-        if (TutorialManager.TutorialMode != 100)
+        if (TutorialManager.TutorialMode != GameConstants.TUTORIAL_OVER)
         {
             if (TutorialManager.TutorialMode == 9)
                 TutorialSupporter.Tutorial_10();
@@ -393,7 +393,7 @@ public class UIManager : MonoBehaviour
     public void SellCoin()
     {
         // 튜토리얼
-        if (TutorialManager.TutorialMode != 100)
+        if (TutorialManager.TutorialMode != GameConstants.TUTORIAL_OVER)
         {
             TutorialSupporter.Tutorial_Off();
             ShowTutorial_10();
@@ -521,7 +521,7 @@ public class UIManager : MonoBehaviour
     public void ClickGameStart() // 게임 시작 - btnGameStart
     {
         // 튜토리얼
-        if (TutorialManager.TutorialMode == 1)   // Show Tutorial_1
+        if (TutorialManager.TutorialMode == GameConstants.TUTORIAL_FIRST)   // Show Tutorial_1
             TutorialSupporter.Tutorial_Off();
 
         if (Database.Money >= selectedCard.Price)
